@@ -30,7 +30,7 @@ public class GameDialogs : MonoBehaviour
 
     private bool is_time_up;
     private bool is_level_failed;
-    private int[] timeToCompleteLevels = new int[13] { 0, 0, 0, 10, 160, 140, 120, 100, 120, 130, 145, 150, 165 };
+    public int[] timeToCompleteLevels = new int[13] { 0, 0, 0, 10, 160, 140, 120, 100, 120, 130, 145, 150, 165 };
 
     public GameObject joystickcontrols;
     public GameObject loading;

@@ -1,0 +1,5 @@
+/// <summary>
+/// Points the guidance arrow at Parking3.
+/// </summary>
+public class TargetPod3 : TargetPod {
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Points the guidance arrow at Parking4.
+/// </summary>
+public class TargetPod4 : TargetPod {
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Points the guidance arrow at Parking5.
+/// </summary>
+public class TargetPod5 : TargetPod {
+}

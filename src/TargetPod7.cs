@@ -1,0 +1,5 @@
+/// <summary>
+/// Points the guidance arrow at Parking7.
+/// </summary>
+public class TargetPod7 : TargetPod {
+}
