@@ -14,7 +14,7 @@ public class MainButtons : MonoBehaviour {
     public void Btn_Play()
     {
         
-        
+        Application.LoadLevel(2);
         
     }
 }
