@@ -39,8 +39,9 @@ public static class Scenes
         for (int level = 1; level <= 5; level++)
         {
             // Locked until LevelSelection opens it: no collider, the lock sprite shown.
-            Button("level" + level, 100 * level + 100, 240).GetComponent<BoxCollider>().enabled = false;
-            Find("level" + level).AddComponent<SpriteRenderer>();
+            var button = Button("level" + level, 100 * level + 100, 240);
+            button.GetComponent<BoxCollider>().enabled = false;
+            button.AddComponent<SpriteRenderer>();
         }
         Button("backBtn", 60, 60);
         Button("playB", 740, 60);

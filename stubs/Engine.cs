@@ -42,7 +42,6 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.deltaTime = FrameTime * Time.timeScale;
-            Time.time += Time.deltaTime;
             var due = routines.ToList();
             foreach (var script in Live().Where(s => !s.started))
             {
@@ -183,7 +182,6 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float deltaTime;
-        public static float time;
     }
 
     public enum KeyCode { Escape }

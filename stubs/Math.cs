@@ -49,7 +49,6 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
         public static int Abs(int value) { return Math.Abs(value); }
-        public static float Abs(float value) { return Math.Abs(value); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
     }
 }

@@ -65,7 +65,7 @@ namespace UnityEngine
         public GameObject gameObject;
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+        public string tag { get { return gameObject.tag; } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
