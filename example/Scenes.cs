@@ -113,7 +113,7 @@ public static class Scenes
 
     static GameObject Camera()
     {
-        var camera = new GameObject("Main Camera") { tag = "MainCamera" };
+        var camera = new GameObject("MainCamera") { tag = "MainCamera" };
         camera.transform.position = new Vector3(0, 0, -10);
         camera.AddComponent<UnityEngine.Camera>();
         return camera;

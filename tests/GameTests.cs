@@ -93,12 +93,12 @@ public class GameTests : IDisposable
         Assert.True(Get("mission").activeSelf);
         Assert.False(Get("time").activeSelf);
         Assert.False(Get("van").GetComponent<Rotation>().enabled);
-        Assert.False(Get("Main Camera").GetComponent<TimeController>().enabled);
+        Assert.False(Get("MainCamera").GetComponent<TimeController>().enabled);
         Play("send dialogs Btn_Play");
         Assert.False(Get("mission").activeSelf);
         Assert.True(Get("brake").activeSelf);
         Assert.True(Get("van").GetComponent<Rotation>().enabled);
-        Assert.True(Get("Main Camera").GetComponent<TimeController>().enabled);
+        Assert.True(Get("MainCamera").GetComponent<TimeController>().enabled);
         Assert.False(TimeController.isGamePaused);
     }
 
