@@ -68,14 +68,20 @@ namespace UnityEngine
         public static List<string> DrawGizmos()
         {
             Gizmos.lines.Clear();
-            foreach (var script in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
+            foreach (var script in Scripts())
                 Call(script, "OnDrawGizmos");
             return Gizmos.lines;
         }
 
+        /// <summary>The scripts on active objects.</summary>
+        static List<MonoBehaviour> Scripts()
+        {
+            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        }
+
         static List<MonoBehaviour> Live()
         {
-            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(s => s.enabled).ToList();
+            return Scripts().Where(s => s.enabled).ToList();
         }
 
         static void LoadNow()
@@ -89,7 +95,7 @@ namespace UnityEngine
             try { scenes[index].build(); }
             finally { building = false; }
             Print("scene " + index + " loaded");
-            foreach (var script in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
+            foreach (var script in Scripts())
                 Awake(script);
         }
 
