@@ -109,7 +109,7 @@ public static class Program
     /// <summary>The object's state, and each component's enabled and public number and bool fields.</summary>
     static void Show(string name)
     {
-        var shown = Engine.objects.FirstOrDefault(o => o.name == name);
+        var shown = Scenes.Find(name);
         if (shown == null) { Console.WriteLine(name + ": not in the scene"); return; }
         Console.WriteLine(name + (shown.activeSelf ? " active" : " inactive") + " position " + shown.transform.position + " rotation " + shown.transform.eulerAngles);
         foreach (var component in shown.components.Where(c => !(c is Transform)))

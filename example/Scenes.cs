@@ -143,7 +143,8 @@ public static class Scenes
         return child;
     }
 
-    static GameObject Find(string name)
+    /// <summary>An object of the loaded scene by name, inactive ones too.</summary>
+    public static GameObject Find(string name)
     {
         return Engine.objects.FirstOrDefault(o => o.name == name);
     }
