@@ -56,7 +56,8 @@ public static class Program
                 Input.mouseUp = words[3] == "up";
                 break;
             case "touch":
-                Input.touches.Add(new Touch { position = new Vector2(Number(words[1]), Number(words[2])), phase = Enum.Parse<TouchPhase>(words[3], true) });
+                for (int i = 1; i + 2 < words.Length; i += 4)
+                    Input.touches.Add(new Touch { position = new Vector2(Number(words[i]), Number(words[i + 1])), phase = Enum.Parse<TouchPhase>(words[i + 2], true), fingerId = i + 3 < words.Length ? int.Parse(words[i + 3]) : 0 });
                 break;
             case "axis": Input.horizontal = Number(words[1]); break;
             case "key": Input.keysUp.Add(Enum.Parse<KeyCode>(words[1])); break;

@@ -168,19 +168,19 @@ public class GameDialogs : MonoBehaviour
         Time.timeScale = 0f;
     }
     /// <summary>
-    /// Always sets isGamePaused and makes the van kinematic, even when a is true. Callers that
-    /// resume play have to clear both afterwards, as Btn_Play and Btn_Resume do.
+    /// Shows the controls when a is true and hides them when false; isGamePaused and the van's
+    /// kinematic flag are set to the opposite, so hiding stops driving and showing allows it.
     /// </summary>
     public void DisableVehControls(bool a)
     {
         gearpad.SetActive(a);
         breakpad.SetActive(a);
         racepad.SetActive(a);
-        TimeController.isGamePaused = true;
+        TimeController.isGamePaused = !a;
         pause.SetActive(a);
 
         GameObject.Find("van").GetComponent<Rotation>().enabled = a;
-        GameObject.Find("van").GetComponent<Rigidbody>().isKinematic = true;
+        GameObject.Find("van").GetComponent<Rigidbody>().isKinematic = !a;
     }
     public void Btn_Main()
     {

@@ -75,7 +75,7 @@ public class Rotation : MonoBehaviour {
 
                     carScript.steer = total / carScript.divider;
                 }
-                else if (Input.GetAxis("Horizontal") == 0)
+                else if (Input.GetAxis("Horizontal") == 0 && !Input.GetMouseButton(0))
                 {
                     isMouseUp = true;
                 }
@@ -106,10 +106,10 @@ public class Rotation : MonoBehaviour {
                 {
                     Touch touch = Input.GetTouch(i);
                     // Only a touch that begins inside the wheel area sets steeringTouchPoint, and
-                    // only that index ends steering.
+                    // only that finger ends steering.
                     if(touch.phase==TouchPhase.Began && isInBounds(touch.position)){
                        OnDown(touch.position);
-                       steeringTouchPoint = i;
+                       steeringTouchPoint = touch.fingerId;
                     }
 
                     if (touch.phase == TouchPhase.Moved && isInBounds(touch.position))
@@ -117,14 +117,14 @@ public class Rotation : MonoBehaviour {
                         OnDrag(touch.position);
                     }
                     else if(touch.phase==TouchPhase.Ended){
-                        if (i == steeringTouchPoint)
+                        if (touch.fingerId == steeringTouchPoint)
                         {
                             OnUp();
                         }
                     }
                     else if (touch.phase == TouchPhase.Canceled)
                     {
-                        if (i == steeringTouchPoint)
+                        if (touch.fingerId == steeringTouchPoint)
                         {
                             OnUp();
                         }

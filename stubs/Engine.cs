@@ -198,6 +198,7 @@ namespace UnityEngine
     {
         public Vector2 position;
         public TouchPhase phase;
+        public int fingerId;
     }
 
     /// <summary>The host sets the fields for one frame; the frame clears them, but the mouse stays where it is.</summary>

@@ -115,6 +115,8 @@ public class GameTests : IDisposable
         Drive(3);
         Play("touch 123 167 began", "touch 143 147 moved", "touch 158 147 moved");
         Assert.Equal(45f / 270f, Steer, 4);
+        Play("touch 400 400 began 1 158 147 moved 0", "touch 400 400 ended 1 158 147 moved 0");
+        Assert.Equal(61f / 270f, Steer, 4);
     }
 
     [Fact]
@@ -274,6 +276,9 @@ public class GameTests : IDisposable
         Assert.False(Get("paused").activeSelf);
         Assert.True(Get("van").GetComponent<Rotation>().enabled);
         Assert.False(TimeController.isGamePaused);
+        Play("key Escape", "send dialogs Dia_Paused false");
+        Assert.False(TimeController.isGamePaused);
+        Assert.False(Get("van").GetComponent<Rigidbody>().isKinematic);
     }
 
     [Fact]
