@@ -337,7 +337,7 @@ namespace UnityEngine
 
         public T CallStatic<T>(string methodName, params object[] args)
         {
-            Engine.Print("android " + className + "." + methodName + "()");
+            Call(methodName, args);
             return (T)(object)new AndroidJavaObject(className);
         }
     }
