@@ -8,7 +8,7 @@ public class Rotation : MonoBehaviour {
     bool flag;
     bool isMouseUp;
     private Rect steeringRect;
-    private Rect steeringRect2;
+    private Rect steeringTouchRect;
     public Texture2D texture_steering;
     public static bool stopsteer = true;
     float stx, sty;
@@ -42,10 +42,10 @@ public class Rotation : MonoBehaviour {
         carScript = (CarController)transform.GetComponent("CarController");
         steeringRect = new Rect(stx, sty, Utils.getX(texture_steering.width-50), Utils.getX(texture_steering.height-50));
         // Touch area: starts at the left screen edge, 30 pixels above the wheel's top.
-        steeringRect2 = new Rect(0,sty-30, Utils.getX(texture_steering.width-90), Utils.getY(texture_steering.height-50));
+        steeringTouchRect = new Rect(0,sty-30, Utils.getX(texture_steering.width-90), Utils.getY(texture_steering.height-50));
         Platform = ((int)Application.platform);
     }
-    int steeringTouchPoint;
+    int steeringFingerId;
     void Update()
     {
         
@@ -105,11 +105,11 @@ public class Rotation : MonoBehaviour {
                 for (int i = 0; i < Input.touchCount; i++) // go through all the touches
                 {
                     Touch touch = Input.GetTouch(i);
-                    // Only a touch that begins inside the wheel area sets steeringTouchPoint, and
+                    // Only a touch that begins inside the wheel area sets steeringFingerId, and
                     // only that finger ends steering.
                     if(touch.phase==TouchPhase.Began && isInBounds(touch.position)){
                        OnDown(touch.position);
-                       steeringTouchPoint = touch.fingerId;
+                       steeringFingerId = touch.fingerId;
                     }
 
                     if (touch.phase == TouchPhase.Moved && isInBounds(touch.position))
@@ -117,14 +117,14 @@ public class Rotation : MonoBehaviour {
                         OnDrag(touch.position);
                     }
                     else if(touch.phase==TouchPhase.Ended){
-                        if (touch.fingerId == steeringTouchPoint)
+                        if (touch.fingerId == steeringFingerId)
                         {
                             OnUp();
                         }
                     }
                     else if (touch.phase == TouchPhase.Canceled)
                     {
-                        if (touch.fingerId == steeringTouchPoint)
+                        if (touch.fingerId == steeringFingerId)
                         {
                             OnUp();
                         }
@@ -168,7 +168,7 @@ public class Rotation : MonoBehaviour {
         // Touch y counts up from the bottom while GUI rects count down from the top, so y is
         // flipped first.
         Vector2 steeringPosition = new Vector2(position.x, Screen.height - position.y);
-        return steeringRect2.Contains(steeringPosition);
+        return steeringTouchRect.Contains(steeringPosition);
     }
     void OnDown(Vector2 touch)
     {
