@@ -22,7 +22,7 @@ public class Rotation : MonoBehaviour {
     float prevtotal;
     bool isClockwise;
     bool isPaused;
-    int Platform;
+    RuntimePlatform platform;
 
     RaycastHit hit;
     RaycastHit hit2;
@@ -43,7 +43,7 @@ public class Rotation : MonoBehaviour {
         steeringRect = new Rect(stx, sty, Utils.getX(texture_steering.width-50), Utils.getX(texture_steering.height-50));
         // Touch area: starts at the left screen edge, 30 pixels above the wheel's top.
         steeringTouchRect = new Rect(0,sty-30, Utils.getX(texture_steering.width-90), Utils.getY(texture_steering.height-50));
-        Platform = ((int)Application.platform);
+        platform = Application.platform;
     }
     int steeringFingerId;
     void Update()
@@ -51,9 +51,8 @@ public class Rotation : MonoBehaviour {
         
         if (!isPaused)
         {
-            int num = Input.touchCount;
             // In the editors, the keyboard axis and mouse steer; everywhere else, touches do.
-            if (Platform == ((int)RuntimePlatform.OSXEditor) || Platform == ((int)RuntimePlatform.WindowsEditor))
+            if (platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.WindowsEditor)
             {
                 if (Input.GetAxis("Horizontal") > 0)
                 {
@@ -97,7 +96,7 @@ public class Rotation : MonoBehaviour {
             }
             else
             {
-                if (num == 0)
+                if (Input.touchCount == 0)
                 {
                     OnUp();
                 }
