@@ -13,8 +13,7 @@ public class PathShow : MonoBehaviour {
         {
             if (i > 1 && AllPaths[i]!=transform )
             {
-                int prevIndex = i - 1;
-                Gizmos.DrawLine(AllPaths[prevIndex].position, AllPaths[i].position);
+                Gizmos.DrawLine(AllPaths[i - 1].position, AllPaths[i].position);
                 
             }
 
