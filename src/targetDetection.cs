@@ -81,8 +81,8 @@ public class targetDetection : MonoBehaviour
 	{
 		// The interstitial is requested while the scene loads, so it has had time to arrive before
 		// ShowAdd is called at level end.
-		MoPubAds.hideBanner ();  //ads1
-		MoPubAds.loadAd (MoPubAds._interstitialOnGpEndId);  //ads
+		MoPubAds.hideBanner ();
+		MoPubAds.loadAd (MoPubAds._interstitialOnGpEndId);
 	}
 
 	// Use this for initialization
@@ -99,7 +99,7 @@ public class targetDetection : MonoBehaviour
 	{
 		// The ad is shown only on Android; on every other platform, including the editor, the
 		// level still completes without an ad.
-		if(Application.platform == RuntimePlatform.Android)  //ads2
+		if(Application.platform == RuntimePlatform.Android)
 		{
 			MoPubAds.showAd(MoPubAds._interstitialOnGpEndId);
 			Debug.Log ("*** Chartboost Interstitial() Called  ");
