@@ -129,12 +129,12 @@ public class GameDialogs : MonoBehaviour
     /// Does not change Time.timeScale. Hiding or showing the controls is the only thing that stops
     /// or allows driving.
     /// </summary>
-    public void Dia_Paused(bool a)
+    public void Dia_Paused(bool show)
     {
-        paused.SetActive(a);
-        DisableVehControls(!a);
+        paused.SetActive(show);
+        DisableVehControls(!show);
 
-        if (a)
+        if (show)
         {
             MoPubAds.showBanner();
         }
@@ -168,19 +168,19 @@ public class GameDialogs : MonoBehaviour
         Time.timeScale = 0f;
     }
     /// <summary>
-    /// Shows the controls when a is true and hides them when false; isGamePaused and the van's
+    /// Shows the controls when show is true and hides them when false; isGamePaused and the van's
     /// kinematic flag are set to the opposite, so hiding stops driving and showing allows it.
     /// </summary>
-    public void DisableVehControls(bool a)
+    public void DisableVehControls(bool show)
     {
-        gearpad.SetActive(a);
-        breakpad.SetActive(a);
-        racepad.SetActive(a);
-        TimeController.isGamePaused = !a;
-        pause.SetActive(a);
+        gearpad.SetActive(show);
+        breakpad.SetActive(show);
+        racepad.SetActive(show);
+        TimeController.isGamePaused = !show;
+        pause.SetActive(show);
 
-        GameObject.Find("van").GetComponent<Rotation>().enabled = a;
-        GameObject.Find("van").GetComponent<Rigidbody>().isKinematic = !a;
+        GameObject.Find("van").GetComponent<Rotation>().enabled = show;
+        GameObject.Find("van").GetComponent<Rigidbody>().isKinematic = !show;
     }
     public void Btn_Main()
     {
