@@ -29,7 +29,7 @@ public class GameDialogs : MonoBehaviour
     public AudioSource audio_source;
 
     private bool is_time_up;
-    private bool is_level_failed;
+    private bool is_first_fail;
     public int[] timeToCompleteLevels = new int[13] { 0, 0, 0, 10, 160, 140, 120, 100, 120, 130, 145, 150, 165 };
 
     public GameObject joystickcontrols;
@@ -58,7 +58,7 @@ public class GameDialogs : MonoBehaviour
         btn_Paused = GameObject.Find("excavatorcontrollers/pause");
         is_time_up = false;
         // Starts true so that only the first Dia_Failed in this scene shows an ad.
-        is_level_failed = true;
+        is_first_fail = true;
     }
     void Update()
     {
@@ -111,11 +111,11 @@ public class GameDialogs : MonoBehaviour
     public void Dia_Failed()
     {
         TimeController.isGamePaused = true;
-        if (is_level_failed)
+        if (is_first_fail)
         {
             Debug.Log("Failed");
             ShowAdd();
-            is_level_failed = false;
+            is_first_fail = false;
         }
 
         failed.SetActive(true);
