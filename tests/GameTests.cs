@@ -35,7 +35,7 @@ public class GameTests : IDisposable
         Play("platform " + platform, "scene " + scene, "wait 0.3", "send dialogs Btn_Play");
     }
 
-    static GameObject Get(string name) { return Engine.objects.First(o => o.name == name); }
+    static GameObject Get(string name) { return Scenes.Find(name); }
     static int Logged(string line) { return Engine.log.Count(l => l == line); }
     static float Steer { get { return Get("van").GetComponent<CarController>().steer; } }
 
